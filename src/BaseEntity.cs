@@ -1,0 +1,7 @@
+namespace ApiMercos
+{
+    public abstract class BaseEntity : ModelBaseMercos
+    {
+        protected BaseEntity() { }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ApiMercos.Enums
+{
+    internal enum StatusFaturamentoMercosEnumerator
+    {
+        NaoFaturado,
+        FaturadoParcialmente,
+        Faturado
+    }
+}

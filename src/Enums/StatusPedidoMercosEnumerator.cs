@@ -1,0 +1,9 @@
+namespace ApiMercos.Enums
+{
+    public enum StatusPedidoMercosEnumerator
+    {
+        Cancelado,
+        Orcamento,
+        Pedido,
+    }
+}

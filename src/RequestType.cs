@@ -1,0 +1,7 @@
+namespace ApiMercos
+{
+    public enum RequestType
+    {
+        TABELA_PRECO,
+    };
+}

@@ -1,0 +1,7 @@
+namespace ApiMercos.Responses
+{
+    public class StatusPedidoCustomizadoResponse : BaseResponse
+    {
+        public int id { get; set; }
+    }
+}
