@@ -1,0 +1,8 @@
+namespace Entity
+{
+    public enum StatusRegistro
+    {
+        Ativo,
+        Apagado
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Util.Exceptions
+{
+    public class ExceptionFP : Exception
+    {
+        public ExceptionFP(string message)
+            : base(message) { }
+    }
+}
