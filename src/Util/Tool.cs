@@ -6,8 +6,7 @@ namespace Util
     {
         public static void createDirectory(string folder)
         {
-            if (!Directory.Exists(folder))
-                Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(folder);
         }
     }
 }

@@ -85,7 +85,7 @@ namespace MercosStub
             string corpo;
             try
             {
-                if (requisicao.Headers["ApplicationToken"] == null || !companyToken.Equals(requisicao.Headers["CompanyToken"], StringComparison.OrdinalIgnoreCase))
+                if (!companyToken.Equals(requisicao.Headers["CompanyToken"], StringComparison.OrdinalIgnoreCase))
                     corpo = responder(resposta, 401, mensagem("CompanyToken inválido."));
                 else
                     corpo = rotear(requisicao, resposta);
@@ -180,11 +180,7 @@ namespace MercosStub
 
         string listar(HttpListenerResponse resposta, string recurso, string alteradoApos)
         {
-            DateTime momento;
-            if (!DateTime.TryParseExact(alteradoApos, FORMATO_DATA, CultureInfo.InvariantCulture, DateTimeStyles.None, out momento))
-                return recusar(resposta, new JArray(erro("alterado_apos", "Data inválida.")));
-
-            string desde = momento.ToString(FORMATO_DATA, CultureInfo.InvariantCulture);
+            string desde = DateTime.ParseExact(alteradoApos, FORMATO_DATA, CultureInfo.InvariantCulture).ToString(FORMATO_DATA, CultureInfo.InvariantCulture);
             var alterados = registros[recurso]
                 .Where(r => string.CompareOrdinal((string)r["ultima_alteracao"], desde) > 0)
                 .OrderBy(r => (string)r["ultima_alteracao"], StringComparer.Ordinal)
