@@ -336,9 +336,9 @@ namespace ApiMercos
         }
         public HttpClient createHttpClient()
         {
-            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls12;
+            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
 
-            HttpClient httpClient = MessageHandler == null ? new HttpClient() : new HttpClient(MessageHandler);
+            HttpClient httpClient = MessageHandler == null ? new HttpClient() : new HttpClient(MessageHandler, false);
 
             httpClient.DefaultRequestHeaders.Accept.Clear();
             httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));

@@ -33,7 +33,7 @@ namespace ApiMercos.Providers
             addUriPostPut(uriPost, idPedidoMercos.ToString());
             addUriPostPut(uriPost, "status");
 
-            requestPost<BaseResponse, AlterarStatusPedidoMercosRequest>(HttpMethod.Post, uriPost, request);
+            requestPost<BaseResponse, AlterarStatusPedidoMercosRequest>(HttpMethod.Post, uriPost, request)?.validResponse("Status do pedido ID Mercos: " + idPedidoMercos);
         }
     }
 }

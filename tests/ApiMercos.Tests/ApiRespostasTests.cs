@@ -19,6 +19,7 @@ namespace ApiMercos.Tests
         {
             readonly Queue<HttpResponseMessage> fila = new Queue<HttpResponseMessage>();
             public readonly List<string> Uris = new List<string>();
+            bool descartado;
 
             public Respostas responder(HttpStatusCode status, string corpo, params string[] cabecalhos)
             {
@@ -31,8 +32,16 @@ namespace ApiMercos.Tests
 
             protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
+                if (descartado)
+                    throw new ObjectDisposedException(nameof(Respostas));
                 Uris.Add(Uri.UnescapeDataString(request.RequestUri.ToString()));
                 return Task.FromResult(fila.Dequeue());
+            }
+
+            protected override void Dispose(bool disposing)
+            {
+                descartado = true;
+                base.Dispose(disposing);
             }
         }
 
@@ -51,6 +60,7 @@ namespace ApiMercos.Tests
             var erro = Assert.Throws<ExceptionFP>(() => provider.putTransportadora(new TransportadoraRequest { id = 1, nome = "T" }));
 
             Assert.Contains("PUT: Sem permissão", erro.Message);
+            Assert.False(ServicePointManager.SecurityProtocol.HasFlag(SecurityProtocolType.Ssl3));
         }
 
         [Fact]

@@ -202,6 +202,7 @@ namespace ApiMercos.Tests
 
             Assert.Contains("\"status_custom_id\":" + idStatus, new MovimentoProvider().getMovimento(idPedido).JsonResponse);
             Assert.Throws<ExceptionFP>(() => provider.setStatusPedido(idPedido, AlterarStatusPedidoMercosRequest.create(999999, "?")));
+            Assert.Contains("Pedido não encontrado", Assert.Throws<Exception>(() => provider.setStatusPedido(999999, AlterarStatusPedidoMercosRequest.create(int.Parse(idStatus), "?"))).Message);
         }
 
         [Fact]
