@@ -46,8 +46,8 @@ namespace ApiMercos
                 var responseType = ResponseType.JSON;
 
                 //Serializa o request
-                var json = new Newtonsoft.Json.JsonSerializerSettings { DateFormatString = "yyyy-MM-dd" };
-                string jsonContent = Newtonsoft.Json.JsonConvert.SerializeObject(request, json);
+                var settings = new Newtonsoft.Json.JsonSerializerSettings { DateFormatString = "yyyy-MM-dd" };
+                string jsonContent = Newtonsoft.Json.JsonConvert.SerializeObject(request, settings);
                 HttpContent httpContent = new StringContent(jsonContent, Encoding.UTF8, "application/json");
 
                 // Cria cliente http com base no protocolo de comunicação https
@@ -66,7 +66,7 @@ namespace ApiMercos
                         //Verifica se as requisições estão dentro do limite permitido.
                         if (((int)httpResponse.StatusCode).Equals(STATUS_REQUEST.TOO_MANY_REQUEST.toInt()))
                         {
-                            Thread.Sleep(TimeSpan.FromSeconds(getResponse<T>(responseType, responseBody).tempo_ate_permitir_novamente.toInt()));
+                            Thread.Sleep(TimeSpan.FromSeconds(getResponse<T>(responseType, responseBody).tempo_ate_permitir_novamente));
                             return requestPost<T, K>(method, requestUri, request);
                         }
 
@@ -123,8 +123,8 @@ namespace ApiMercos
                 var responseType = ResponseType.JSON;
 
                 //Serializa o request
-                var json = new Newtonsoft.Json.JsonSerializerSettings { DateFormatString = "yyyy-MM-dd" };
-                string jsonContent = Newtonsoft.Json.JsonConvert.SerializeObject(request, json);
+                var settings = new Newtonsoft.Json.JsonSerializerSettings { DateFormatString = "yyyy-MM-dd" };
+                string jsonContent = Newtonsoft.Json.JsonConvert.SerializeObject(request, settings);
                 HttpContent httpContent = new StringContent(jsonContent, Encoding.UTF8, "application/json");
 
                 // Cria cliente http com base no protocolo de comunicação https
@@ -143,7 +143,7 @@ namespace ApiMercos
                         //Verifica se as requisições estão dentro do limite permitido.
                         if (((int)httpResponse.StatusCode).Equals(STATUS_REQUEST.TOO_MANY_REQUEST.toInt()))
                         {
-                            Thread.Sleep(TimeSpan.FromSeconds(getResponse<T>(responseType, responseBody).tempo_ate_permitir_novamente.toInt()));
+                            Thread.Sleep(TimeSpan.FromSeconds(getResponse<T>(responseType, responseBody).tempo_ate_permitir_novamente));
                             return requestPut<T, K>(method, requestUri, request);
                         }
 
@@ -193,8 +193,6 @@ namespace ApiMercos
                 //Salva a identificação do tipo de retorno esperado
                 var responseType = ResponseType.JSON;
 
-                HttpContent httpContent = new StringContent("");
-
                 // Cria cliente http com base no protocolo de comunicação https
                 using (var httpClient = createHttpClient())
                 {
@@ -213,7 +211,7 @@ namespace ApiMercos
                         //Verifica se as requisições estão dentro do limite permitido.
                         if (((int)httpResponse.StatusCode).Equals(STATUS_REQUEST.TOO_MANY_REQUEST.toInt()))
                         {
-                            Thread.Sleep(TimeSpan.FromSeconds(getResponse<T>(responseType, responseBody).tempo_ate_permitir_novamente.toInt()));
+                            Thread.Sleep(TimeSpan.FromSeconds(getResponse<T>(responseType, responseBody).tempo_ate_permitir_novamente));
                             listaRetorno = requestGetlist<T>(method, requestUri);
                         }
                         else if (((int)httpResponse.StatusCode).Equals(STATUS_REQUEST.UNAUTHORIZED.toInt())) { throw new ExceptionFP("GET: Sem permissão para acessar recurso."); }
@@ -270,8 +268,6 @@ namespace ApiMercos
                 //Salva a identificação do tipo de retorno esperado
                 var responseType = ResponseType.JSON;
 
-                HttpContent httpContent = new StringContent("");
-
                 // Cria cliente http com base no protocolo de comunicação https
                 using (var httpClient = createHttpClient())
                 {
@@ -288,7 +284,7 @@ namespace ApiMercos
                         //Verifica se as requisições estão dentro do limite permitido.
                         if (((int)httpResponse.StatusCode).Equals(STATUS_REQUEST.TOO_MANY_REQUEST.toInt()))
                         {
-                            Thread.Sleep(TimeSpan.FromSeconds(getResponse<T>(responseType, responseBody).tempo_ate_permitir_novamente.toInt()));
+                            Thread.Sleep(TimeSpan.FromSeconds(getResponse<T>(responseType, responseBody).tempo_ate_permitir_novamente));
                             return requestGet<T>(method, requestUri);
                         }
 
@@ -358,18 +354,15 @@ namespace ApiMercos
 
         public static void addUriPostPut(StringBuilder requestUri, string value)
         {
-            string barra = "/";
-            requestUri.Append(barra + value);
+            requestUri.Append("/" + value);
         }
         public static void addUriGetAll(StringBuilder requestUri, string parameter, string value)
         {
-            string interrogacao = "?";
-            requestUri.Append(interrogacao + parameter + "=" + value);
+            requestUri.Append("?" + parameter + "=" + value);
         }
         public static void addUriGet(StringBuilder requestUri, string parameter)
         {
-            string barra = "/";
-            requestUri.Append(barra + parameter);
+            requestUri.Append("/" + parameter);
         }
 
         public static void throttleControl(string url)

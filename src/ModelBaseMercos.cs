@@ -15,7 +15,6 @@ namespace ApiMercos
             var settings = new JsonSerializerSettings();
             settings.MissingMemberHandling = MissingMemberHandling.Ignore;
             settings.NullValueHandling = NullValueHandling.Ignore;
-            settings.MissingMemberHandling = Newtonsoft.Json.MissingMemberHandling.Ignore;
             settings.TypeNameHandling = TypeNameHandling.Auto;
             settings.ContractResolver = new CamelCasePropertyNamesContractResolver();
 
@@ -51,14 +50,13 @@ namespace ApiMercos
         {
             try
             {
-                string json = jsonObject;
                 var settings = new JsonSerializerSettings();
                 settings.TypeNameHandling = TypeNameHandling.None;
                 settings.ContractResolver = new CamelCasePropertyNamesContractResolver();
                 settings.Formatting = Formatting.None;
                 settings.NullValueHandling = NullValueHandling.Ignore;
                 settings.MissingMemberHandling = Newtonsoft.Json.MissingMemberHandling.Ignore;
-                return JsonConvert.DeserializeObject<List<T>>(json, settings);
+                return JsonConvert.DeserializeObject<List<T>>(jsonObject, settings);
             }
             catch (Exception)
             {

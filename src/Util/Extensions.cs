@@ -18,11 +18,6 @@ namespace Util.Extensions
             return int.TryParse(value, out ret) ? ret : 0;
         }
 
-        public static int toInt(this int value)
-        {
-            return value;
-        }
-
         public static bool isNotZero(this int value)
         {
             return value != 0;
