@@ -28,7 +28,7 @@ namespace ApiMercos.Requests
         public decimal preco_liquido;
         public decimal cotacao_moeda;
         [DataMember()]
-        public new List<ItemMovimentoQtdeGradeRequest> quantidade_grades;
+        public List<ItemMovimentoQtdeGradeRequest> quantidade_grades;
         [DataMember()]
         public List<decimal> descontos_do_vendedor;
         [DataMember()]

@@ -15,7 +15,7 @@ namespace ApiMercos.Responses
         public decimal preco_tabela;
         public decimal preco_liquido;
         public decimal cotacao_moeda;
-        public new List<ItemMovimentoQtdeGradeRequest> quantidade_grades;
+        public List<ItemMovimentoQtdeGradeRequest> quantidade_grades;
         public List<decimal> descontos_do_vendedor;
         public List<ItemDescontosPromocoesRequest> descontos_de_promocoes;
 
