@@ -57,7 +57,7 @@ namespace ApiMercos.Providers
         /// </summary>
         public List<ClienteResponse> listClienteMercos(DateTime dataAjuste)
         {
-            StringBuilder uriGetAll = createUriUsuarioGetAll(dataAjuste);
+            StringBuilder uriGetAll = createUriClienteGetAll(dataAjuste);
 
             List<ClienteResponse> listClienteResponse = requestGetlist<ClienteResponse>(HttpMethod.Get, uriGetAll);
             if (listClienteResponse.Any() && listClienteResponse.First().MeusPedidosLimitouRegistro.isNotZero())
@@ -66,7 +66,7 @@ namespace ApiMercos.Providers
                 DateTime ultima_alteracao = listClienteResponse[(listClienteResponse.Count - 1)].ultima_alteracao;
                 do
                 {
-                    listClienteGet = requestGetlist<ClienteResponse>(HttpMethod.Get, createUriUsuarioGetAll(ultima_alteracao));
+                    listClienteGet = requestGetlist<ClienteResponse>(HttpMethod.Get, createUriClienteGetAll(ultima_alteracao));
                     listClienteResponse.AddRange(listClienteGet);
 
                     ultima_alteracao = listClienteGet[(listClienteGet.Count - 1)].ultima_alteracao;
@@ -77,7 +77,7 @@ namespace ApiMercos.Providers
             return listClienteResponse;
         }
 
-        private StringBuilder createUriUsuarioGetAll(DateTime dataAjuste)
+        private StringBuilder createUriClienteGetAll(DateTime dataAjuste)
         {
             StringBuilder uriGetAll = new StringBuilder(ClienteRequest.clienteUri);
             addUriGetAll(uriGetAll, ClienteRequest.clienteParameterUri, dataAjuste.toStringFormatURL());

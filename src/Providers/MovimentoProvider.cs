@@ -21,9 +21,9 @@ namespace ApiMercos.Providers
         /// <returns>Retorna o Movimento da Mercos</returns>
         public MovimentoResponse getMovimento(int idMovimentoMercos)
         {
-            StringBuilder uriGetAll = createUriMoviemntoGet(idMovimentoMercos);
+            StringBuilder uriGet = createUriMovimentoGet(idMovimentoMercos);
 
-            MovimentoResponse movimentoResponse = requestGet<MovimentoResponse>(HttpMethod.Get, uriGetAll);
+            MovimentoResponse movimentoResponse = requestGet<MovimentoResponse>(HttpMethod.Get, uriGet);
             return movimentoResponse;
         }
 
@@ -62,12 +62,12 @@ namespace ApiMercos.Providers
             return uriGetAll;
         }
 
-        private StringBuilder createUriMoviemntoGet(int idMovimentoMercos)
+        private StringBuilder createUriMovimentoGet(int idMovimentoMercos)
         {
-            StringBuilder uriGetAll = new StringBuilder(MovimentoRequest.movimentoUri);
-            addUriGet(uriGetAll, idMovimentoMercos.ToString());
+            StringBuilder uriGet = new StringBuilder(MovimentoRequest.movimentoUri);
+            addUriGet(uriGet, idMovimentoMercos.ToString());
 
-            return uriGetAll;
+            return uriGet;
         }
     }
 }

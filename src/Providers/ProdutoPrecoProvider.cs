@@ -46,27 +46,27 @@ namespace ApiMercos.Providers
 
         public List<ProdutoPrecoResponse> getPrecosMercos(DateTime dataAjuste)
         {
-            StringBuilder uriGetAll = createUriProdutoGetAll(dataAjuste);
+            StringBuilder uriGetAll = createUriProdutoPrecoGetAll(dataAjuste);
 
-            List<ProdutoPrecoResponse> listProdutoResponse = requestGetlist<ProdutoPrecoResponse>(HttpMethod.Get, uriGetAll);
-            if (listProdutoResponse.Any() && listProdutoResponse.First().MeusPedidosLimitouRegistro.isNotZero())
+            List<ProdutoPrecoResponse> listProdutoPrecoResponse = requestGetlist<ProdutoPrecoResponse>(HttpMethod.Get, uriGetAll);
+            if (listProdutoPrecoResponse.Any() && listProdutoPrecoResponse.First().MeusPedidosLimitouRegistro.isNotZero())
             {
-                List<ProdutoPrecoResponse> listProdutoGet;
-                DateTime ultima_alteracao = listProdutoResponse[(listProdutoResponse.Count - 1)].ultima_alteracao;
+                List<ProdutoPrecoResponse> listProdutoPrecoGet;
+                DateTime ultima_alteracao = listProdutoPrecoResponse[(listProdutoPrecoResponse.Count - 1)].ultima_alteracao;
                 do
                 {
-                    listProdutoGet = requestGetlist<ProdutoPrecoResponse>(HttpMethod.Get, createUriProdutoGetAll(ultima_alteracao));
-                    listProdutoResponse.AddRange(listProdutoGet);
+                    listProdutoPrecoGet = requestGetlist<ProdutoPrecoResponse>(HttpMethod.Get, createUriProdutoPrecoGetAll(ultima_alteracao));
+                    listProdutoPrecoResponse.AddRange(listProdutoPrecoGet);
 
-                    ultima_alteracao = listProdutoGet[(listProdutoGet.Count - 1)].ultima_alteracao;
+                    ultima_alteracao = listProdutoPrecoGet[(listProdutoPrecoGet.Count - 1)].ultima_alteracao;
                 }
-                while (listProdutoGet.First().MeusPedidosLimitouRegistro.isNotZero());
+                while (listProdutoPrecoGet.First().MeusPedidosLimitouRegistro.isNotZero());
             }
 
-            return listProdutoResponse;
+            return listProdutoPrecoResponse;
         }
 
-        private StringBuilder createUriProdutoGetAll(DateTime dataAjuste)
+        private StringBuilder createUriProdutoPrecoGetAll(DateTime dataAjuste)
         {
             StringBuilder uriGetAll = new StringBuilder(ProdutoPrecoRequest.produtoPrecoUri);
             addUriGetAll(uriGetAll, ProdutoPrecoRequest.produtoPrecoParameterUri, dataAjuste.toStringFormatURL());
