@@ -30,17 +30,17 @@ namespace ApiMercos
             erros = new List<BaseResponseError>();
         }
 
-        public void validResponse(string response)
+        public void validResponse(string registro)
         {
             string erroMensagem = string.Empty;
 
             if (hasError())
             {
-                int x = 1;
+                int numero = 1;
                 foreach (BaseResponseError erro in erros)
                 {
-                    erroMensagem += $"{Environment.NewLine} Erro: {x}:{Environment.NewLine} Mensagem: {erro.mensagem} {Environment.NewLine} Campo: {erro.campo}. {Environment.NewLine} {response}";
-                    x++;
+                    erroMensagem += $"{Environment.NewLine} Erro: {numero}:{Environment.NewLine} Mensagem: {erro.mensagem} {Environment.NewLine} Campo: {erro.campo}. {Environment.NewLine} {registro}";
+                    numero++;
                 }
 
                 throw new Exception(erroMensagem);
@@ -48,7 +48,7 @@ namespace ApiMercos
 
             if (mensagem.isNotEmpty())
             {
-                erroMensagem += Environment.NewLine + " Mensagem: " + mensagem + "." + Environment.NewLine + " Campo: " + campo + "." + Environment.NewLine + " " + response;
+                erroMensagem += Environment.NewLine + " Mensagem: " + mensagem + "." + Environment.NewLine + " Campo: " + campo + "." + Environment.NewLine + " " + registro;
                 throw new Exception(erroMensagem);
             }
         }
